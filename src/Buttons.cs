@@ -19,6 +19,7 @@ public class Buttons : MonoBehaviour
     public void Option()
     {
         mainCanvas.SetActive(false);
+        optionCanvas.gameObject.SetActive(true);
     }
 
     public void QuitGame()

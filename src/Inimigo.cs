@@ -78,9 +78,8 @@ public class Inimigo : MonoBehaviour
         // The drop templates are moved onto the enemy so Instantiate copies appear here.
         item1.transform.position = transform.position;
         item2.transform.position = transform.position;
-        // Death needs Vida below zero, so a Tipo 3 enemy at 2 survives one bullet at 0 and dies on
-        // the next hit.
-        if (Vida < 0)
+        // Death comes at Vida 0, so a Tipo 3 enemy at 2 dies from one bullet.
+        if (Vida <= 0)
         {
             if (rnd == 0)
             {

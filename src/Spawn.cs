@@ -53,14 +53,12 @@ public class Spawn : MonoBehaviour
 
         if (Wave2)
         {
-            // Both waves advance the same tempo1, so once both run it counts twice per frame and
-            // the total cap rises to 4.
-            tempo1++;
-            if (tempo1 > 100 && inimigos < 4)
+            tempo2++;
+            if (tempo2 > 100 && inimigos < 4)
             {
-                Inimigo1.gameObject.transform.position = this.gameObject.transform.localPosition;
-                Instantiate(Inimigo1);
-                tempo1 = 0;
+                Inimigo2.gameObject.transform.position = this.gameObject.transform.localPosition;
+                Instantiate(Inimigo2);
+                tempo2 = 0;
                 inimigos++;
             }
         }
