@@ -23,12 +23,12 @@ namespace UnityEngine
         }
     }
 
-    public class Collider2D : Component
+    public abstract class Collider2D : Component
     {
         public Vector2 offset;
         public bool isTrigger;
 
-        internal virtual Vector2 Metade => new Vector2(0.5f, 0.5f);
+        internal abstract Vector2 Metade { get; }
 
         /// <summary>The boxes overlap or meet edge to edge.</summary>
         internal bool Toca(Collider2D outro)
