@@ -126,8 +126,9 @@ public static class Jogo
             turret.tipo = i + 1;
             turret.Tiro = tiros[i];
             Caixa(torreta, 0.5f, 0.5f);
-            torreta.AddComponent<CircleCollider2D>().radius = 1.5f;
-            torreta.GetComponent<CircleCollider2D>().isTrigger = true;
+            CircleCollider2D alcance = torreta.AddComponent<CircleCollider2D>();
+            alcance.radius = 1.5f;
+            alcance.isTrigger = true;
         }
         for (int i = 1; i <= 2; i++)
         {

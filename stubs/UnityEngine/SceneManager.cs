@@ -43,9 +43,9 @@ namespace UnityEngine.SceneManagement
         public static void Quadro()
         {
             Time.frameCount++;
-            Comportamentos().ForEach(Iniciar);
+            Ativos<MonoBehaviour>().ForEach(Iniciar);
             Contatos();
-            foreach (MonoBehaviour b in Comportamentos())
+            foreach (MonoBehaviour b in Ativos<MonoBehaviour>())
             {
                 if (b.gameObject.activeInHierarchy)
                 {
@@ -77,7 +77,8 @@ namespace UnityEngine.SceneManagement
 
         static bool Destruido(GameObject o) => o != null && (destruidos.Contains(o) || Destruido(o.transform.parent?.gameObject));
 
-        static List<MonoBehaviour> Comportamentos() => objetos.Where(o => o.activeInHierarchy).SelectMany(o => o.componentes.OfType<MonoBehaviour>()).ToList();
+        /// <summary>The components of that kind on the active scene objects, in scene order.</summary>
+        static List<T> Ativos<T>() => objetos.Where(o => o.activeInHierarchy).SelectMany(o => o.componentes.OfType<T>()).ToList();
 
         internal static void Continuar(MonoBehaviour dono, IEnumerator passos)
         {
@@ -98,7 +99,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Finds the pairs of colliders that touch and sends Enter, Stay and Exit.</summary>
         static void Contatos()
         {
-            List<Collider2D> cs = objetos.Where(o => o.activeInHierarchy).SelectMany(o => o.componentes.OfType<Collider2D>()).ToList();
+            List<Collider2D> cs = Ativos<Collider2D>();
             var agora = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < cs.Count; i++)
             {
