@@ -11,7 +11,11 @@ public class Inventario : MonoBehaviour
 
     void Start ()
     {
-        items = new List<GameObject>();
+        // Keeps what Adicionar put in before Start.
+        if(items == null)
+        {
+            items = new List<GameObject>();
+        }
     }
     
     void Update ()

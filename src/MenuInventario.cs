@@ -9,6 +9,10 @@ public class MenuInventario : MonoBehaviour
 {
     [SerializeField]
     private GameObject icon;
+    /// <summary>
+    /// Place in the inventory of the item the icon shows.
+    /// </summary>
+    private int atual;
 
     void Start ()
     {
@@ -40,6 +44,7 @@ public class MenuInventario : MonoBehaviour
 
     private void AtualizarImg (List<GameObject> items, int index)
     {
+        atual = index;
         icon.GetComponent<SpriteRenderer>().sprite = items[index].GetComponent<SpriteRenderer>().sprite;
         icon.GetComponent<SpriteRenderer>().color = items[index].GetComponent<SpriteRenderer>().color;
     }
@@ -51,7 +56,9 @@ public class MenuInventario : MonoBehaviour
         List<GameObject> itens = GameObject.FindGameObjectWithTag("Player").GetComponent<Inventario>().Items;
         // When the icon matches nothing the index is -1, so R jumps to the first item and E does
         // nothing.
-        int index = itens.FindIndex(item => item.GetComponent<SpriteRenderer>().sprite == icon.GetComponent<SpriteRenderer>().sprite && item.GetComponent<SpriteRenderer>().color == icon.GetComponent<SpriteRenderer>().color);
+        // Identical copies all match the icon, so the shown place is kept while it still matches.
+        System.Predicate<GameObject> mostrado = item => item.GetComponent<SpriteRenderer>().sprite == icon.GetComponent<SpriteRenderer>().sprite && item.GetComponent<SpriteRenderer>().color == icon.GetComponent<SpriteRenderer>().color;
+        int index = atual < itens.Count && mostrado(itens[atual]) ? atual : itens.FindIndex(mostrado);
         // Stepping past either end is ignored rather than wrapping around.
         if((index+i >= 0) && (index+i < itens.Count))
         {

@@ -71,9 +71,9 @@ public class PlayerBehaviour : MonoBehaviour
             // Each press spawns another turret that follows the player until placed.
             Instantiate(Torreta);
         }
-        if (Input.GetKeyDown(KeyCode.K) && !batendo)
+        if (Input.GetKeyDown(KeyCode.K) && !batendo && Turret != null)
         {
-            // Needs a carried turret, since Turret is null when none exists.
+            // Only a carried turret is placed; Turret is null when none exists.
             Turret.GetComponent<Turret>().Colocado = true;
         }
 

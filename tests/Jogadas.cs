@@ -130,6 +130,12 @@ public class Jogadas
     public void TorretaSegueOJogadorEKAColoca()
     {
         Palco();
+        System.IO.TextWriter erro = System.Console.Error;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetError(log);
+        Jogo.Linha("k");
+        System.Console.SetError(erro);
+        Assert.DoesNotContain("Exception", log.ToString());
         Jogo.Linha("2 alpha1");
         GameObject torreta = Achar("Torreta1(Clone)");
         Assert.Equal(-1.5f, torreta.transform.position.x, 3);
@@ -340,6 +346,18 @@ public class Jogadas
         NaMesa();
         Jogo.Linha("e");
         Assert.Equal("Item1", Icone());
+        Jogo.Linha("r");
+        Jogo.Linha("r");
+        Assert.Equal("Item2", Icone());
+    }
+
+    [Fact]
+    public void RPassaPorItensIguais()
+    {
+        Palco();
+        Jogo.Linha("40 d");
+        player.GetComponent<Inventario>().Adicionar(Jogo.prefabs["Item1"], Jogo.prefabs["Item2"]);
+        Jogo.Linha("60 a");
         Jogo.Linha("r");
         Jogo.Linha("r");
         Assert.Equal("Item2", Icone());
