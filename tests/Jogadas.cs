@@ -307,13 +307,13 @@ public class Jogadas
         Assert.Empty(inventario.Items);
     }
 
-    /// <summary>Picks up the Item1 lying on the stage, gets an Item2 and walks to the table.</summary>
-    static Inventario NaMesa()
+    /// <summary>Picks up the Item1 lying on the stage, gets the named items and walks to the table.</summary>
+    static Inventario NaMesa(params string[] itens)
     {
         Palco();
         Jogo.Linha("40 d");
         Inventario inventario = player.GetComponent<Inventario>();
-        inventario.Adicionar(Jogo.prefabs["Item2"]);
+        inventario.Adicionar(itens.Select(nome => Jogo.prefabs[nome]).ToArray());
         Jogo.Linha("60 a");
         return inventario;
     }
@@ -325,7 +325,7 @@ public class Jogadas
     [Fact]
     public void MesaMostraOMenuETrocarZeraAsMarteladas()
     {
-        NaMesa();
+        NaMesa("Item2");
         Assert.True(Achar("MenuInventario").activeSelf);
         Assert.Equal("Item1", Icone());
         Assert.Equal("Marteladas: 3", Marteladas());
@@ -343,7 +343,7 @@ public class Jogadas
     [Fact]
     public void ENoPrimeiroERNoUltimoNaoTrocam()
     {
-        NaMesa();
+        NaMesa("Item2");
         Jogo.Linha("e");
         Assert.Equal("Item1", Icone());
         Jogo.Linha("r");
@@ -354,10 +354,7 @@ public class Jogadas
     [Fact]
     public void RPassaPorItensIguais()
     {
-        Palco();
-        Jogo.Linha("40 d");
-        player.GetComponent<Inventario>().Adicionar(Jogo.prefabs["Item1"], Jogo.prefabs["Item2"]);
-        Jogo.Linha("60 a");
+        NaMesa("Item1", "Item2");
         Jogo.Linha("r");
         Jogo.Linha("r");
         Assert.Equal("Item2", Icone());
@@ -366,7 +363,7 @@ public class Jogadas
     [Fact]
     public void QuatroMarteladasFazemATorretaDoItem()
     {
-        Inventario inventario = NaMesa();
+        Inventario inventario = NaMesa("Item2");
         foreach (string resto in new[] { "2", "1", "0" })
         {
             Jogo.Linha("31 j");
