@@ -62,7 +62,7 @@ public class CraftingTable : MonoBehaviour
                 {
                     // The crafted object is spawned before the item leaves the inventory, because
                     // the recipe lives on the item.
-                    GameObject bagulho = g.GetComponent<Item>().VirarBagulho();
+                    g.GetComponent<Item>().VirarBagulho();
                     GameObject.FindWithTag("Player").GetComponent<Inventario>().Items.Remove(g);
                     // Clearing the icon stops further blows from matching any inventory item.
                     icon.GetComponent<SpriteRenderer>().sprite = null;

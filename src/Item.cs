@@ -20,8 +20,7 @@ public class Item : MonoBehaviour
 
     public GameObject VirarBagulho ()
     {
-        GameObject bagu = Instantiate(bagulho);
-        return bagu;
+        return Instantiate(bagulho);
     }
 
     void OnTriggerEnter2D(Collider2D collision)
