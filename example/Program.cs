@@ -119,7 +119,7 @@ public static class Jogo
         pedra.AddComponent<Rigidbody2D>();
         Caixa(pedra, 0.2f, 0.2f);
         GameObject[] tiros = { bala, pedra, null };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < tiros.Length; i++)
         {
             GameObject torreta = Prefab("Torreta" + (i + 1), "Turret");
             Turret turret = torreta.AddComponent<Turret>();

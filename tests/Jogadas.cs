@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Each job played on the scenes that example/ builds, through its input lines.</summary>
+/// <summary>The game played on the scenes that example/ builds, through its input lines.</summary>
 public class Jogadas
 {
     static GameObject player => GameObject.FindWithTag("Player");
